@@ -35,46 +35,46 @@ namespace SK5111.Tests {
             File.Delete(strPath);
         }
 
-        static DataRow Main(params object[] key) {
+        static DataRow MainRow(params object[] key) {
             return ModSK5111A_Main.gdtbMain.Rows.Find(key);
         }
 
-        static DataRow Total(params object[] key) {
+        static DataRow TotalRow(params object[] key) {
             return ModSK5111A_Main.gdtbTotal.Rows.Find(key);
         }
 
         [Fact]
         public void SalesAddUpByDepartmentCategoryAndStore() {
             Run(Sale(1, 1, 11, 2, 1000, 300, 150, 20) + Sale(1, 1, 11, 1, 500, 100, 0, 10));
-            foreach (DataRow row in new[] {Main(1, 1, 11), Main(1, 1, 99999), Main(1, 99999, 99999)}) {
+            foreach (DataRow row in new[] {MainRow(1, 1, 11), MainRow(1, 1, 99999), MainRow(1, 99999, 99999)}) {
                 Assert.Equal(new object[] {1500m, 400m, -150m, 30m}, new[] {row["URKEI0"], row["SORI0"], row["LOSS0"], row["UKEI0"]});
                 Assert.Equal(new object[] {1000m, 300m, -150m, 20m}, new[] {row["URKEI2"], row["SORI2"], row["LOSS2"], row["UKEI2"]});
                 Assert.Equal(500m, row["URKEI1"]);
                 Assert.Equal(0m, row["REURKEI0"]);
             }
-            Assert.Equal("Produce", Main(1, 1, 11)["NAME"]);
-            Assert.Equal("Food", Main(1, 1, 99999)["NAME"]);
-            Assert.Equal("TTL", Main(1, 99999, 99999)["NAME"]);
+            Assert.Equal("Produce", MainRow(1, 1, 11)["NAME"]);
+            Assert.Equal("Food", MainRow(1, 1, 99999)["NAME"]);
+            Assert.Equal("TTL", MainRow(1, 99999, 99999)["NAME"]);
         }
 
         [Fact]
         public void PriorYearSalesFindTheirSlotByValue2AndAddIntoReurkei() {
             Run(Sale(1, 1, 11, 102, 800, 0, 0, 0));
-            DataRow row = Main(1, 1, 11);
+            DataRow row = MainRow(1, 1, 11);
             Assert.Equal(new object[] {800m, 800m, 800m, 800m}, new[] {row["URKEI0"], row["URKEI2"], row["REURKEI0"], row["REURKEI2"]});
         }
 
         [Fact]
         public void InventoryAddsIntoZaik() {
             Run(Stock(1, 1, 11, 2, 700));
-            DataRow row = Main(1, 1, 11);
+            DataRow row = MainRow(1, 1, 11);
             Assert.Equal(new object[] {700m, 700m, 0m, 0m}, new[] {row["ZAIK0"], row["ZAIK2"], row["ZAIK1"], row["URKEI0"]});
         }
 
         [Fact]
         public void TotalsAddByStoreCategoryAndAllStores() {
             Run(Sale(2, 1, 11, 1, 600, 0, 0, 0));
-            foreach (DataRow row in new[] {Total(2, 1), Total(2, 99999), Total(99999, 99999)}) {
+            foreach (DataRow row in new[] {TotalRow(2, 1), TotalRow(2, 99999), TotalRow(99999, 99999)}) {
                 Assert.Equal(600m, row["URKEI0"]);
                 Assert.Equal(600m, row["URKEI1"]);
             }
@@ -84,12 +84,12 @@ namespace SK5111.Tests {
         [Fact]
         public void UnmatchedPeriodGoesToTheOtherSlotOrOnlyToColumn0() {
             Run(Sale(1, 1, 11, 7, 400, 0, 0, 0) + Sale(1, 1, 11, 107, 50, 0, 0, 0) + Stock(1, 1, 11, 7, 30));
-            DataRow row = Main(1, 1, 11);
+            DataRow row = MainRow(1, 1, 11);
             Assert.Equal(new object[] {450m, 450m, 50m, 50m, 30m}, new[] {row["URKEI0"], row["URKEI3"], row["REURKEI0"], row["REURKEI3"], row["ZAIK3"]});
-            Assert.Equal(450m, Total(1, 1)["URKEI3"]);
+            Assert.Equal(450m, TotalRow(1, 1)["URKEI3"]);
 
             Run(Sale(1, 1, 11, 7, 400, 0, 0, 0), SLOTS);
-            row = Main(1, 1, 11);
+            row = MainRow(1, 1, 11);
             Assert.Equal(400m, row["URKEI0"]);
             for (int i = 1; i <= 9; i++) {
                 Assert.Equal(0m, row["URKEI" + i]);
@@ -99,18 +99,18 @@ namespace SK5111.Tests {
         [Fact]
         public void UnderBunri9OnlyBumon99And100FeedTheCategoryRow() {
             Run(Sale(1, 9, 99, 1, 100, 0, 0, 0) + Sale(1, 9, 100, 1, 20, 0, 0, 0) + Sale(1, 9, 5, 1, 3, 0, 0, 0));
-            Assert.Equal(120m, Main(1, 9, 99999)["URKEI0"]);
-            Assert.Equal("Goods", Main(1, 9, 99999)["NAME"]);
-            Assert.Equal(123m, Main(1, 99999, 99999)["URKEI0"]);
-            Assert.Null(Main(1, 9, 99));
-            Assert.Null(Main(1, 9, 5));
+            Assert.Equal(120m, MainRow(1, 9, 99999)["URKEI0"]);
+            Assert.Equal("Goods", MainRow(1, 9, 99999)["NAME"]);
+            Assert.Equal(123m, MainRow(1, 99999, 99999)["URKEI0"]);
+            Assert.Null(MainRow(1, 9, 99));
+            Assert.Null(MainRow(1, 9, 5));
         }
 
         [Fact]
         public void OnlyDbnri1FeedsTheStoreRow() {
             Run(Sale(2, 1, 11, 1, 100, 0, 0, 0));
-            Assert.NotNull(Main(2, 1, 11));
-            Assert.Null(Main(2, 99999, 99999));
+            Assert.NotNull(MainRow(2, 1, 11));
+            Assert.Null(MainRow(2, 99999, 99999));
         }
     }
 }
