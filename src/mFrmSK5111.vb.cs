@@ -11,11 +11,11 @@ namespace SK5111 {
         /// <summary>
         /// Routes one source row into gdtbMain at up to three levels: department, category and
         /// store. Each level rebuilds the shared gItemData key before it looks up a row, so the
-        /// levels must keep this order and each must reload the fields it needs from dROW. intTYpe
+        /// levels must keep this order and each must reload the fields it needs from dROW. intType
         /// 0 accumulates sales and 1 accumulates inventory. Any other value inserts an empty keyed
         /// row and adds nothing to existing rows.
         /// </summary>
-        private void subRowData_Syori_Main(int intTYpe, System.Data.DataRow dROW) {
+        private void subRowData_Syori_Main(int intType, System.Data.DataRow dROW) {
 
             object[] strKey = {null, null, null};
 
@@ -36,9 +36,9 @@ namespace SK5111 {
                 strKey[2] = ModSK5111A_Main.gItemData.intBUMON;
                 rowWk = ModSK5111A_Main.gdtbMain.Rows.Find(strKey);
                 if (rowWk == null) {
-                    subMain_Insert(intTYpe, dROW);
+                    subMain_Insert(intType, dROW);
                 } else {
-                    switch (intTYpe) {
+                    switch (intType) {
                         case 0:
                             subMain_Update(rowWk, dROW);
                             break;
@@ -67,9 +67,9 @@ namespace SK5111 {
                     strKey[2] = ModSK5111A_Main.gItemData.intBUMON;
                     rowWk = ModSK5111A_Main.gdtbMain.Rows.Find(strKey);
                     if (rowWk == null) {
-                        subMain_Insert(intTYpe, dROW);
+                        subMain_Insert(intType, dROW);
                     } else {
-                        switch (intTYpe) {
+                        switch (intType) {
                             case 0:
                                 subMain_Update(rowWk, dROW);
                                 break;
@@ -98,9 +98,9 @@ namespace SK5111 {
                             strKey[2] = ModSK5111A_Main.gItemData.intBUMON;
                             rowWk = ModSK5111A_Main.gdtbMain.Rows.Find(strKey);
                             if (rowWk == null) {
-                                subMain_Insert(intTYpe, dROW);
+                                subMain_Insert(intType, dROW);
                             } else {
-                                switch (intTYpe) {
+                                switch (intType) {
                                     case 0:
                                         subMain_Update(rowWk, dROW);
                                         break;
@@ -129,9 +129,9 @@ namespace SK5111 {
                     strKey[2] = ModSK5111A_Main.gItemData.intBUMON;
                     rowWk = ModSK5111A_Main.gdtbMain.Rows.Find(strKey);
                     if (rowWk == null) {
-                        subMain_Insert(intTYpe, dROW);
+                        subMain_Insert(intType, dROW);
                     } else {
-                        switch (intTYpe) {
+                        switch (intType) {
                             case 0:
                                 subMain_Update(rowWk, dROW);
                                 break;
