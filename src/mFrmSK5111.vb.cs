@@ -388,7 +388,6 @@ namespace SK5111 {
         private void subMain_Update_Zaiko(System.Data.DataRow rowFind, System.Data.DataRow dRow) {
     
             decimal decURKEI = Conversions.ToDecimal(dRow["TOT1_UKEI"]);
-            decimal decHinKikan = Conversions.ToInteger(dRow["GHINKUBN"]);
 
             rowFind["ZAIK0"] = Decimal.Add(Conversions.ToDecimal(rowFind["ZAIK0"]),decURKEI);
     
@@ -516,7 +515,6 @@ namespace SK5111 {
         /// period slot matches. No prior-year columns are kept here.
         /// </summary>
         private void subTotal_Update(System.Data.DataRow rowFind, System.Data.DataRow dRow) {
-            int intHinkikbn = Conversions.ToInteger(dRow["GHINKUBN"]);
 
             rowFind["URKEI0"] = Decimal.Add(Conversions.ToDecimal(rowFind["URKEI0"]),ModSK5111A_Main.gItemData.decURKEI);
     
@@ -526,8 +524,7 @@ namespace SK5111 {
             }
 
             subPosition_Get(Conversions.ToInteger(dRow["GHINKUBN"]));
-            int strQuery = ModSK5111A_Main.gintPosition;
-            switch (strQuery) {
+            switch (ModSK5111A_Main.gintPosition) {
                 case 2:
                     rowFind["URKEI1"] = Decimal.Add(Conversions.ToDecimal(rowFind["URKEI1"]),ModSK5111A_Main.gItemData.decURKEI);
                     break;
