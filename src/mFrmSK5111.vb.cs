@@ -387,9 +387,9 @@ namespace SK5111 {
         /// </summary>
         private void subMain_Update_Zaiko(System.Data.DataRow rowFind, System.Data.DataRow dRow) {
     
-            decimal decURKEI = Conversions.ToDecimal(dRow["TOT1_UKEI"]);
+            decimal decUKEI = Conversions.ToDecimal(dRow["TOT1_UKEI"]);
 
-            rowFind["ZAIK0"] = Decimal.Add(Conversions.ToDecimal(rowFind["ZAIK0"]),decURKEI);
+            rowFind["ZAIK0"] = Decimal.Add(Conversions.ToDecimal(rowFind["ZAIK0"]),decUKEI);
     
             // This must be reset for every row. gblnReData is shared, and a value left over from
             // the previous row would send the period lookup to the wrong code set.
@@ -403,31 +403,31 @@ namespace SK5111 {
             // A position of 0 means the amount is counted only in ZAIK0.
             switch (ModSK5111A_Main.gintPosition) {
                 case 2:
-                    rowFind["ZAIK1"] = Decimal.Add(Conversions.ToDecimal(rowFind["ZAIK1"]),decURKEI);
+                    rowFind["ZAIK1"] = Decimal.Add(Conversions.ToDecimal(rowFind["ZAIK1"]),decUKEI);
                     break;
                 case 3:
-                    rowFind["ZAIK2"] = Decimal.Add(Conversions.ToDecimal(rowFind["ZAIK2"]),decURKEI);
+                    rowFind["ZAIK2"] = Decimal.Add(Conversions.ToDecimal(rowFind["ZAIK2"]),decUKEI);
                     break;
                 case 4:
-                    rowFind["ZAIK3"] = Decimal.Add(Conversions.ToDecimal(rowFind["ZAIK3"]),decURKEI);
+                    rowFind["ZAIK3"] = Decimal.Add(Conversions.ToDecimal(rowFind["ZAIK3"]),decUKEI);
                     break;
                 case 5:
-                    rowFind["ZAIK4"] = Decimal.Add(Conversions.ToDecimal(rowFind["ZAIK4"]),decURKEI);
+                    rowFind["ZAIK4"] = Decimal.Add(Conversions.ToDecimal(rowFind["ZAIK4"]),decUKEI);
                     break;
                 case 6:
-                    rowFind["ZAIK5"] = Decimal.Add(Conversions.ToDecimal(rowFind["ZAIK5"]),decURKEI);
+                    rowFind["ZAIK5"] = Decimal.Add(Conversions.ToDecimal(rowFind["ZAIK5"]),decUKEI);
                     break;
                 case 7:
-                    rowFind["ZAIK6"] = Decimal.Add(Conversions.ToDecimal(rowFind["ZAIK6"]),decURKEI);
+                    rowFind["ZAIK6"] = Decimal.Add(Conversions.ToDecimal(rowFind["ZAIK6"]),decUKEI);
                     break;
                 case 8:
-                    rowFind["ZAIK7"] = Decimal.Add(Conversions.ToDecimal(rowFind["ZAIK7"]),decURKEI);
+                    rowFind["ZAIK7"] = Decimal.Add(Conversions.ToDecimal(rowFind["ZAIK7"]),decUKEI);
                     break;
                 case 9:
-                    rowFind["ZAIK8"] = Decimal.Add(Conversions.ToDecimal(rowFind["ZAIK8"]),decURKEI);
+                    rowFind["ZAIK8"] = Decimal.Add(Conversions.ToDecimal(rowFind["ZAIK8"]),decUKEI);
                     break;
                 case 10:
-                    rowFind["ZAIK9"] = Decimal.Add(Conversions.ToDecimal(rowFind["ZAIK9"]),decURKEI);
+                    rowFind["ZAIK9"] = Decimal.Add(Conversions.ToDecimal(rowFind["ZAIK9"]),decUKEI);
                     break;
             }
         }
